@@ -1,0 +1,23 @@
+using UnityEngine;
+//Forever DriftClub query script
+//Script to manage all querys related for Car Colors
+
+public class QueryCarcolors : MonoBehaviour {
+
+	//Reference to DB manager
+	public SimpleSQL.SimpleSQLManager dbManager;
+	
+	
+	
+	
+	//Car Colors management
+	public  System.Collections.Generic.List<Carcolors> getColorsOfCar(int carId){
+		
+		// Returns every colour row whose carid matches.
+		System.Collections.Generic.List<Carcolors> carInfo = dbManager.Query<Carcolors>("SELECT * FROM carcolors WHERE carid  = ?",carId);
+		return carInfo;
+	}
+	
+	
+
+}
