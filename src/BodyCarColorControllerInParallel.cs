@@ -28,8 +28,8 @@ BodyCarColorControllerInParallel : MonoBehaviour {
     public void SetCarColor(int carId, ColorManager.CarColors carColor)
     {
         Debug.Log ("Array de Colores: " + ColorManager.Instance.MainColor.Length);
-        Debug.Log("Nombre GameObject Body: " + GameController.Instance.BodyCarTunning.renderer.material.name);
-        if (GameController.Instance.BodyCarTunning.renderer == null)
+        Debug.Log("Nombre GameObject Body: " + ParallelRaceController.Instance.BodyCarTunning.renderer.material.name);
+        if (ParallelRaceController.Instance.BodyCarTunning.renderer == null)
         {
             Debug.Log("El renderer es null");
             return;

@@ -133,6 +133,8 @@ public class CodeStatsScene : MonoBehaviour
 		
 		rateRequest = GameObject.Find("/GameDataManager").GetComponent<QueryConfig>().getConfigValue("rateAlreadyRequested");
 		Debug.Log("Comenzando 6");
+		if (rateRequest == string.Empty)
+			rateApp();
 		
 		rateGameCounter = GameObject.Find("/GameDataManager").GetComponent<QueryConfig>().getConfigValue("rateGameCounter");
         // An unset counter is treated as zero, so the first visit stores 1.

@@ -145,6 +145,7 @@ public class ParallelRaceController : MonoBehaviour {
 
 	void StartRacingGame ()
 	{
+		onClickStart();
 	}
 
 

@@ -220,21 +220,24 @@ public class QueryCars : MonoBehaviour {
 
 	public int numberOfCarsPurchased()
 	{
-
-		return 5;
+		int count = 0;
+		for (int i=0;i<carstags.GetLength(0);i++) {count += isPurchasedCar(i);}
+		return count;
 
 	}
 	
 	public void purchaseCar(string selectedCar)
 	{
-
-		
+		for (int i=0;i<carstags.GetLength(0);i++)
+		{
+			if (carstags [i, 0]==selectedCar) {PlayerPrefs.SetInt("CAR"+(i+1).ToString(),1);}
+		}
 	}
 
 	//Compra todos los coches	
 	public void purchaseAllCars()
 	{
-
+		for (int i=0;i<carstags.GetLength(0);i++) {purchaseCar(carstags [i, 0]);}
 	}
 	
 	
