@@ -8,7 +8,11 @@ public class CountDownTimer : MonoBehaviour {
 
 	public int startGame = 0;
 	public float countDownSeconds = 3f;
-	public float timeLeft = 3f;
+	public float timeLeft;
+
+	void Start(){
+		timeLeft = countDownSeconds;
+	}
 
 	void Update(){
 		if(startGame == 1){

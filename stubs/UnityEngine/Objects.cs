@@ -111,15 +111,12 @@ namespace UnityEngine
 
 		public void SetActive(bool value)
 		{
-			if (active == value) return;
-			List<Component> affected = new List<Component>();
 			bool wasActive = activeInHierarchy;
 			active = value;
 			if (!inScene || wasActive == activeInHierarchy) return;
 			foreach (Component c in transform.GetComponentsInChildren(typeof(Component), true))
-				if (c.go.activeSelf) affected.Add(c);
-			foreach (Component c in affected)
 			{
+				if (!c.go.activeSelf) continue;
 				if (value) PlayerLoop.Enable(c);
 				else PlayerLoop.Send(c, "OnDisable", null);
 			}
