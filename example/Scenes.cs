@@ -174,10 +174,12 @@ public static class Scenes
 		for (int i = 1; i <= 16; i++)
 		{
 			string ai = CarsPath + "AICars/AICar" + i, player = CarsPath + "PlayerCars/playerCar" + i;
-			Car("AICar" + i, false, "AssetBundleGameBase/" + ai).AddComponent<AICarV2>();
-			Car("playerCar" + i, true, "AssetBundleGameBase/" + player).AddComponent<CarAdditionalController>();
-			bundle[ai + ".prefab"] = Resources.Load("AssetBundleGameBase/" + ai, typeof(GameObject));
-			bundle[player + ".prefab"] = Resources.Load("AssetBundleGameBase/" + player, typeof(GameObject));
+			GameObject aiPrefab = Car("AICar" + i, false, "AssetBundleGameBase/" + ai);
+			GameObject playerPrefab = Car("playerCar" + i, true, "AssetBundleGameBase/" + player);
+			aiPrefab.AddComponent<AICarV2>();
+			playerPrefab.AddComponent<CarAdditionalController>();
+			bundle[ai + ".prefab"] = aiPrefab;
+			bundle[player + ".prefab"] = playerPrefab;
 		}
 		GameData();
 		if (fromBundle)

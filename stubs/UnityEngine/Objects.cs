@@ -126,10 +126,10 @@ namespace UnityEngine
 		public static GameObject Find(string path)
 		{
 			string[] parts = path.TrimStart('/').Split('/');
-			foreach (GameObject root in PlayerLoop.SceneObjects())
+			foreach (GameObject g in PlayerLoop.SceneObjects())
 			{
-				if (root.name != parts[0] || (path.StartsWith("/") && root.transform.parent != null)) continue;
-				Transform t = parts.Length == 1 ? root.transform : root.transform.FindChild(string.Join("/", parts, 1, parts.Length - 1));
+				if (g.name != parts[0] || (path.StartsWith("/") && g.transform.parent != null)) continue;
+				Transform t = parts.Length == 1 ? g.transform : g.transform.FindChild(string.Join("/", parts, 1, parts.Length - 1));
 				if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
 			}
 			return null;
