@@ -125,9 +125,14 @@ public static class Program
 		}
 		player.engineRPM = player.maxEngineRPM;
 		PlayerLoop.Step(1);
-		Show("engine at top rpm: shift hint " + p.shiftHint.enabled);
+		Show("engine at top rpm: shift hint " + p.shiftHint.enabled + ", player gear " + player.currentGear + ", HUD gear " + p.gearPlayer.text);
 		race.ShiftGearUP();
 		Show("shift up: shift hint " + p.shiftHint.enabled);
+		PlayerLoop.Step(1);
+		Show("one frame later: player gear " + player.currentGear + ", HUD gear " + p.gearPlayer.text);
+		race.ShiftGearDown();
+		PlayerLoop.Step(1);
+		Show("shift down: player gear " + player.currentGear + ", HUD gear " + p.gearPlayer.text);
 		race.CarPlayer.GetComponent<CarAdditionalController>().currentWaypoint = 7;
 		p.finishLine.SendMessage("OnTriggerEnter", race.CarPlayer.GetComponent<Collider>());
 		CarAdditionalController counters = race.CarPlayer.GetComponent<CarAdditionalController>();

@@ -62,10 +62,12 @@ public class ParallelTests : GameTest
 	}
 
 	[Fact]
-	public void ShiftHintShowsAtTopRpmAndShiftsRaiseTheirEventsAndHideIt()
+	public void ShiftHintShowsAtTopRpmAndShiftsRaiseTheirEventsHideItAndShiftThePlayersGear()
 	{
 		ParallelRaceController race = Begin(false);
-		RCCCarControllerV2 player = race.CarPlayer.GetComponent<RCCCarControllerV2>();
+		p.popup.SendMessage("OnClick");
+		RCCCarControllerV2 player = race.CarPlayer.GetComponent<RCCCarControllerV2>(), ai = race.AICar.GetComponent<RCCCarControllerV2>();
+		player.currentGear = ai.currentGear = 2;
 		player.engineRPM = player.maxEngineRPM - 1;
 		PlayerLoop.Step(1);
 		Assert.False(p.shiftHint.enabled);
@@ -80,12 +82,19 @@ public class ParallelTests : GameTest
 		ParallelRaceController.OnShiftGearDownRequested += onDown;
 		race.ShiftGearUP();
 		Assert.False(p.shiftHint.enabled);
+		PlayerLoop.Step(1);
+		Assert.Equal(new[] { "3", "2" }, new[] { p.gearPlayer.text, p.gearAI.text });
 		p.shiftHint.enabled = true;
 		race.ShiftGearDown();
 		ParallelRaceController.OnShiftGearUPRequested -= onUp;
 		ParallelRaceController.OnShiftGearDownRequested -= onDown;
 		Assert.False(p.shiftHint.enabled);
 		Assert.Equal(new[] { 1, 1 }, new[] { up, down });
+		Assert.Equal(2, player.currentGear);
+
+		player.currentGear = player.gearSpeed.Length - 1;
+		race.ShiftGearUP();
+		Assert.Equal(player.gearSpeed.Length - 1, player.currentGear);
 	}
 
 	[Fact]

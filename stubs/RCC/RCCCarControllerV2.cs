@@ -1,5 +1,6 @@
 // Stand-in for the vehicle physics asset's car controller: it keeps the values the scripts set and read,
-// and raises its three events from its own state. The host plays physics: it sets speed, rpm, gear and pose.
+// raises its three events from its own state, and shifts the player's manual gearbox on the parallel
+// race's shift requests. The host plays physics: it sets speed, rpm, gear and pose.
 using UnityEngine;
 
 public class RCCCarControllerV2 : MonoBehaviour
@@ -40,6 +41,30 @@ public class RCCCarControllerV2 : MonoBehaviour
 
 	int lastGear;
 	bool shiftSuggested;
+
+	void OnEnable()
+	{
+		ParallelRaceController.OnShiftGearUPRequested += ShiftGearUp;
+		ParallelRaceController.OnShiftGearDownRequested += ShiftGearDown;
+	}
+
+	void OnDisable()
+	{
+		ParallelRaceController.OnShiftGearUPRequested -= ShiftGearUp;
+		ParallelRaceController.OnShiftGearDownRequested -= ShiftGearDown;
+	}
+
+	void ShiftGearUp() { ShiftGear(1); }
+
+	void ShiftGearDown() { ShiftGear(-1); }
+
+	// The player's manual gearbox in a parallel race answers the HUD's shift requests; Update then
+	// raises OnCarGearChange from the new gear.
+	void ShiftGear(int by)
+	{
+		if (!ParallelRace || automaticGear || AIController) return;
+		currentGear = System.Math.Max(0, System.Math.Min(gearSpeed.Length - 1, currentGear + by));
+	}
 
 	void Update()
 	{
