@@ -83,9 +83,10 @@ public static class Program
 		Show("upside down, put back at " + r.ai.transform.position + " facing waypoint " + r.ai.currentWaypoint + ", up " + r.ai.transform.up);
 		r.resetButton.SendMessage("OnClick");
 		PlayerLoop.Step(1);
-		Show("reset pressed: startGame " + r.game.CountDownTimer.startGame + ", resetStatus " + r.resetButton.GetComponent<ResetManager>().resetStatus);
+		Show("reset pressed: startGame " + r.game.CountDownTimer.startGame + ", resetStatus " + r.resetButton.GetComponent<ResetManager>().resetStatus + ", AI car at " + r.ai.transform.position);
 		PlayerLoop.Run(3.1f);
 		Show("countdown again: startGame " + r.game.CountDownTimer.startGame + ", resetStatus " + r.resetButton.GetComponent<ResetManager>().resetStatus);
+		Show("weather before: " + Weather(r.weather));
 		r.weather.SnowEnable(true);
 		r.weather.SnowSmallEnable(true);
 		r.weather.SnowStormEnable(true);

@@ -131,6 +131,7 @@ public static class Scenes
 		r.weather.snowSmallStarter = Child(weather, "snowSmall", "Untagged").AddComponent<ParticleSystem>();
 		r.weather.snowStormGround = Child(weather, "snowStorm", "Untagged").AddComponent<ParticleSystem>();
 		r.weather.rain = Child(weather, "rain", "Untagged");
+		r.weather.rain.SetActive(false);
 
 		GameObject scenery = new GameObject("TunnelScenery");
 		Child(scenery, "walls", "Untagged").AddComponent<Renderer>();

@@ -307,6 +307,7 @@ public class AICarV2 : MonoBehaviour
 		if(resetScene.GetComponent<ResetManager>().resetStatus && !alreadyReseted)
 		{
 			alreadyReseted = true;
+			reset();
 			GameController.Instance.CountDownTimer.startGame = 0;
 		}
 	}

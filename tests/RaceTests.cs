@@ -88,9 +88,11 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
-	public void ResetStopsTheRaceOnceUntilTheCountdownStartsItAgain()
+	public void ResetSendsTheAICarBackAndStopsTheRaceOnceUntilTheCountdownStartsItAgain()
 	{
+		Vector3 start = r.ai.transform.position;
 		StartRace();
+		r.ai.transform.position = r.waypoints[3].position;
 		int starts = 0;
 		GameController.StartRace counter = () => starts++;
 		GameController.OnStartRace += counter;
@@ -98,6 +100,7 @@ public class RaceTests : GameTest
 		PlayerLoop.Step(1);
 		Assert.Equal(0, r.game.CountDownTimer.startGame);
 		Assert.True(r.ai.alreadyReseted);
+		Assert.Equal(start, r.ai.transform.position);
 		PlayerLoop.Run(2.5f);
 		Assert.Equal(0, r.game.CountDownTimer.startGame);
 		PlayerLoop.Run(0.6f);
