@@ -28,12 +28,12 @@ BodyCarColorControllerInParallel : MonoBehaviour {
     public void SetCarColor(int carId, ColorManager.CarColors carColor)
     {
         Debug.Log ("Array de Colores: " + ColorManager.Instance.MainColor.Length);
-        Debug.Log("Nombre GameObject Body: " + ParallelRaceController.Instance.BodyCarTunning.renderer.material.name);
         if (ParallelRaceController.Instance.BodyCarTunning.renderer == null)
         {
             Debug.Log("El renderer es null");
             return;
         }
+        Debug.Log("Nombre GameObject Body: " + ParallelRaceController.Instance.BodyCarTunning.renderer.material.name);
         // Colour is written to the body held by the parallel race controller; the reflection
         // colour fills both specular and reflect.
         ParallelRaceController.Instance.BodyCarTunning.renderer.material.SetColor("_Color", ColorManager.Instance.MainColor[(int)carColor]);

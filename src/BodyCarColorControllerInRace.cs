@@ -27,12 +27,12 @@ public class BodyCarColorControllerInRace : MonoBehaviour {
     public void SetCarColor(int carId, ColorManager.CarColors carColor)
     {
         Debug.Log ("Array de Colores: " + ColorManager.Instance.MainColor.Length);
-        Debug.Log("Nombre GameObject Body: " + GameController.Instance.BodyCarTunning.renderer.material.name);
         if (GameController.Instance.BodyCarTunning.renderer == null)
         {
             Debug.Log("El renderer es null");
             return;
         }
+        Debug.Log("Nombre GameObject Body: " + GameController.Instance.BodyCarTunning.renderer.material.name);
         // The reflection colour is used for both the specular and reflect shader properties.
         GameController.Instance.BodyCarTunning.renderer.material.SetColor("_Color", ColorManager.Instance.MainColor[(int)carColor]);
 		GameController.Instance.BodyCarTunning.renderer.material.SetColor("_SpecColor", ColorManager.Instance.ReflectionColor[(int)carColor]);

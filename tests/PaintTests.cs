@@ -46,6 +46,23 @@ public class PaintTests : GameTest
 		Assert.Equal(new[] { 0, 0 }, new[] { PlayerData.Instance.getCarColorId(0), PlayerData.Instance.getCarTireColorId(0) });
 	}
 
+	[Fact]
+	public void BodyWithoutARendererIsLoggedAndKeepsItsStoredColour()
+	{
+		PlayerData.Instance.setCarColorId(0, 3);
+		CarSceneController scene = Scenes.CarScene();
+		PlayerLoop.Step(1);
+		UnityEngine.Object.Destroy(scene.BodyCarTunning.renderer);
+		PlayerLoop.Step(1);
+		System.IO.TextWriter console = Console.Out;
+		System.IO.StringWriter log = new System.IO.StringWriter();
+		Console.SetOut(log);
+		try { BodyCarColorController.Instance.ChangeColor(); }
+		finally { Console.SetOut(console); }
+		Assert.Contains("El renderer es null", log.ToString());
+		Assert.Equal(3, PlayerData.Instance.getCarColorId(0));
+	}
+
 	/// <summary>Both race scenes paint the selected car and store the colours under it.</summary>
 	static void CyclesAndStores(Action changeBody, Action changeWheels, Func<GameObject> body, Func<GameObject[]> wheels)
 	{
