@@ -149,6 +149,8 @@ public class CodeStatsScene : MonoBehaviour
 
         // Reset before the reveal so no leftover value shows while the first stage waits.
         TotalScoreVar.GetComponent<UILabel>().text = "0";
+        TotalScoreLbl.SetActive(true);
+        TotalScoreVar.SetActive(true);
 
         Debug.Log("Llamar a mostrar stats");
 		StartCoroutine(showStats());

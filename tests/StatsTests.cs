@@ -22,11 +22,13 @@ public class StatsTests : GameTest
 		Assert.True(stats.PlayTimeVar.activeSelf);
 		Assert.False(stats.CollisionsVar.activeSelf);
 		Assert.Equal("0", Label(stats.TotalScoreVar));
+		Assert.True(stats.TotalScoreLbl.activeSelf && stats.TotalScoreVar.activeSelf);
 		string[] expected = { "83000", "87130", "88330" };
 		foreach (string stage in expected)
 		{
 			PlayerLoop.Run(1f);
 			Assert.Equal(stage, Label(stats.TotalScoreVar));
+			Assert.True(stats.TotalScoreLbl.activeSelf && stats.TotalScoreVar.activeSelf);
 		}
 		Assert.Equal("20 %", Label(stats.CollisionsVar));
 		Assert.True(stats.LapsVar.activeSelf);
