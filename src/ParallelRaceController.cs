@@ -80,7 +80,8 @@ public class ParallelRaceController : MonoBehaviour {
 
 	/// <summary>
 	/// Builds both cars on Start as well as on the real-level event, so a scene that never raises
-	/// that event still gets its cars.
+	/// that event still gets its cars; whichever comes second finds the player car built and
+	/// builds nothing.
 	/// </summary>
 	void Start(){
 		HandleOnStartRealLevel();
@@ -115,6 +116,8 @@ public class ParallelRaceController : MonoBehaviour {
 	/// </summary>
 	void HandleOnStartRealLevel ()
 	{
+		if(CarPlayer != null)
+			return;
 		initAICars();
 		initCarPlayer();
         Camera.main.GetComponent<CamSmoothFollow>().target = CarPlayer.transform;

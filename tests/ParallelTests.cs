@@ -118,5 +118,12 @@ public class ParallelTests : GameTest
 		Assert.NotNull(InitRealLevelController.Instance.bundle);
 		Assert.Equal("playerCar5", race.CarPlayer.name);
 		Assert.NotNull(race.AICar.GetComponent<AICarV2Parallel>());
+
+		GameObject player = race.CarPlayer, ai = race.AICar;
+		new GameObject("InitRealLevelAgain").AddComponent<InitRealLevelController>();
+		PlayerLoop.Step(1);
+		Assert.Same(player, race.CarPlayer);
+		Assert.Same(ai, race.AICar);
+		Assert.Single(GameObject.FindGameObjectsWithTag("BodyMeshRender"));
 	}
 }
