@@ -23,9 +23,8 @@ public class QueryExtraTimes : MonoBehaviour {
 
 		bool hasFound;
 		ExtraTimes extraTime=dbManager.QueryFirstRecord<ExtraTimes>(out hasFound,"SELECT * from extra_times where idcar = ? and idtrack = ? and checkpoint = ?",carId,trackId,checkpoint);
-		// Dereferences the result without checking hasFound, so a missing checkpoint row depends
-		// on what QueryFirstRecord returns when nothing matches.
-		return extraTime.time;
+		// A checkpoint with no row gives no extra time.
+		return hasFound ? extraTime.time : 0f;
 		
 	}
 }//class

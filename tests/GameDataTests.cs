@@ -64,6 +64,7 @@ public class GameDataTests : GameTest
 		QueryExtraTimes times = Data<QueryExtraTimes>();
 		Assert.Equal(4.5f, times.getExtratime(0, 0, 1));
 		Assert.Equal(7.25f, times.getExtratime(9, 4, 2));
+		Assert.Equal(0f, times.getExtratime(2, 2, 1));
 	}
 
 	[Fact]
