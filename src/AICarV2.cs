@@ -436,7 +436,7 @@ public class AICarV2 : MonoBehaviour
 		// about 0.71.
 		inputSteer = (tmpRelativeWP.x / tmpRelativeWP.magnitude);
 		
-		if(Mathf.Abs(inputSteer) < 0f) {
+		if(Mathf.Abs(inputSteer) < 0.5f) {
 			inputTorque = (tmpRelativeWP.z / tmpRelativeWP.magnitude) - Mathf.Abs(inputSteer);
 		} else {
 			inputTorque = 1f;
