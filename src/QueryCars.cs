@@ -78,9 +78,9 @@ public class QueryCars : MonoBehaviour {
 		
 		for (int i=0;i<carstags.GetLength(0);i++)
 		{
-			// A new maximum is stored scaled by 1.4, so later rows are compared against the scaled
-			// value. For speed: 418 becomes 585, and no later speed exceeds it.
-			if (int.Parse(carstags[i,(int) info])>value) {value=(int)(int.Parse(carstags[i,(int) info])*1.4f);}
+			// Rows are compared scaled by 1.4, so the maximum comes back scaled. For speed: 442
+			// becomes 618.
+			if ((int)(int.Parse(carstags[i,(int) info])*1.4f)>value) {value=(int)(int.Parse(carstags[i,(int) info])*1.4f);}
 		}
 		return value;
 	

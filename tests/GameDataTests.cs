@@ -73,7 +73,7 @@ public class GameDataTests : GameTest
 		QueryCars cars = Data<QueryCars>();
 		Assert.Equal(418, cars.getValueCarInfo(1, QueryCars.infotype.speed));
 		Assert.Equal(175, cars.getMinValue(QueryCars.infotype.speed));
-		Assert.Equal(585, cars.getMaxValue(QueryCars.infotype.speed));
+		Assert.Equal(618, cars.getMaxValue(QueryCars.infotype.speed));
 		CarsTags third = cars.getSpecCar("playerCar3");
 		Assert.Equal(new object[] { 2, 295, "pro", "V8 F540", 2500 }, new object[] { third.idcar, third.topspeed, third.tiretype, third.model, third.moneyToUnlock });
 		Assert.Equal(16, cars.getAllSpecCar().Count);
