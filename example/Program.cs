@@ -149,7 +149,7 @@ public static class Program
 		{
 			PlayerLoop.Step(1);
 			string now = "score " + stats.TotalScoreVar.GetComponent<UILabel>().text + ", damage " + stats.CollisionsVar.GetComponent<UILabel>().text
-				+ ", shown: total " + stats.TotalScoreVar.activeSelf + " time " + stats.PlayTimeVar.activeSelf + " collisions " + stats.CollisionsVar.activeSelf + " laps " + stats.LapsVar.activeSelf
+				+ ", shown: total " + stats.TotalScoreVar.activeSelf + " time " + stats.PlayTimeVar.activeSelf + " distance " + stats.DistanceVar.activeSelf + " collisions " + stats.CollisionsVar.activeSelf + " laps " + stats.LapsVar.activeSelf
 				+ ", buttons " + stats.RestartButton.activeSelf + "/" + stats.SelectCar.activeSelf;
 			if (now != last) Show(string.Format(CultureInfo.InvariantCulture, "t={0:F2} {1}", Time.time, now));
 			last = now;

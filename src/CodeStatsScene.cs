@@ -196,6 +196,9 @@ public class CodeStatsScene : MonoBehaviour
 		// Distance is rounded, then weighted by 10: 412.6 becomes 413, adding 4130.
 		totalScore = totalScore + (Mathf.RoundToInt(dataResults[0].distance) * 10);
 		TotalScoreVar.GetComponent<UILabel>().text = totalScore.ToString();
+		DistanceVar.GetComponent<UILabel>().text = Mathf.RoundToInt(dataResults[0].distance).ToString() + " m";
+		DistanceLbl.SetActive(true);
+		DistanceVar.SetActive(true);
 		
 		audio.Play();
 		
@@ -264,11 +267,10 @@ public class CodeStatsScene : MonoBehaviour
         PlayerData.Instance.points = PlayerData.Instance.points + totalScore;
         PlayerData.Instance.coins = PlayerData.Instance.coins + coinsReward;
 
-        // The argument is already a string, so the "n0" format adds no thousands separators here.
-        codeDataResults.TotalCoinsScore.text = string.Format("{0:n0}", PlayerData.Instance.coins.ToString());
-		TotalScoreVar.GetComponent<UILabel>().text = string.Format("{0:n0}", PlayerData.Instance.points.ToString());
-        TopSpeedVar.GetComponent<UILabel>().text = string.Format("{0:n0}", PlayerData.Instance.points.ToString());
-        codeDataResults.TotalPointsScore.text = string.Format("{0:n0}", PlayerData.Instance.points.ToString());
+        codeDataResults.TotalCoinsScore.text = string.Format("{0:n0}", PlayerData.Instance.coins);
+		TotalScoreVar.GetComponent<UILabel>().text = string.Format("{0:n0}", PlayerData.Instance.points);
+        TopSpeedVar.GetComponent<UILabel>().text = string.Format("{0:n0}", PlayerData.Instance.points);
+        codeDataResults.TotalPointsScore.text = string.Format("{0:n0}", PlayerData.Instance.points);
 
 		// The level interval is computed from this race's weighted score, not the accumulated
 		// points.
@@ -277,7 +279,7 @@ public class CodeStatsScene : MonoBehaviour
 		Debug.Log("CurrentIntervalGame:" + CurrentIntervalGame);
 		Debug.Log("LevelBeforeSumStats:" + CodeDataResults.CurrentLevelBeforeSumStats);
 
-		SA_Singleton<AndroidGoogleAnalytics>.instance.SendEvent("Stats Level", "Points Achieved", string.Format("{0:n0}", totalScore.ToString()));
+		SA_Singleton<AndroidGoogleAnalytics>.instance.SendEvent("Stats Level", "Points Achieved", string.Format("{0:n0}", totalScore));
 		
 		// Crossing into a higher interval than before this race grants 5 extra coins and shows the
 		// rewarded video after the dialog is dismissed; otherwise an interstitial is requested
@@ -285,7 +287,7 @@ public class CodeStatsScene : MonoBehaviour
 		if (CurrentIntervalGame > CodeDataResults.CurrentLevelBeforeSumStats) {
 
 			PlayerData.Instance.coins = PlayerData.Instance.coins + 5;
-            codeDataResults.TotalCoinsScore.text = string.Format("{0:n0}", PlayerData.Instance.coins.ToString());
+            codeDataResults.TotalCoinsScore.text = string.Format("{0:n0}", PlayerData.Instance.coins);
 	        
 	        NativeDialogs.Instance.ShowMessageBox("Congratulations! New badge achieved!!", "A new badge has been achieved. Your player rises one level.", 
 		        new string[] {"OK"}, cancellable, 

@@ -35,7 +35,7 @@ public class StatsTests : GameTest
 		PlayerLoop.Run(1f);
 		Assert.Equal(1000 + 123662, PlayerData.Instance.points);
 		Assert.Equal(7 + 123 + 5, PlayerData.Instance.coins);
-		Assert.Equal((1000 + 123662).ToString(), Label(stats.TotalScoreVar));
+		Assert.Equal((1000 + 123662).ToString("n0"), Label(stats.TotalScoreVar));
 		Assert.Equal("135", stats.codeDataResults.TotalCoinsScore.text);
 	}
 
