@@ -206,14 +206,12 @@ public class AICarV2 : MonoBehaviour
 		carOnTheTerrain = false;
 		preventCollisionDistance = 15;
 		
-		float tick = Time.time;
-		
 		// If its the dynamic trigger car, it will start in a random
 		if(myTransform.name.Contains("_D_"))
 		{
 			// Cars whose name contains "_D_" start on a random waypoint, raised 2.5 units so they
 			// drop onto the road, facing the next one.
-			int RandomWayPoint = Mathf.RoundToInt(Random.Range(0f,(float)(waypoints.Length-1)));
+			int RandomWayPoint = Mathf.RoundToInt(Random.Range(0f,waypoints.Length-1));
 			Vector3 newWaypointPosition = waypoints[RandomWayPoint].position;
 			newWaypointPosition.y += 2.5f;
 			myTransform.position = newWaypointPosition;
@@ -491,7 +489,6 @@ public class AICarV2 : MonoBehaviour
 			// torque.
 			if(AICarController.speed > 50 && hit.distance < 20)
 			{
-				BrakePower = new float();
 				BrakePower = (brakeRaycast/hit.distance) * 4;
 				PowerCarAIController(brakePowerWhenCollisionIncoming);
 			}
@@ -515,7 +512,6 @@ public class AICarV2 : MonoBehaviour
 			
 			if(AICarController.speed > 50 && hit.distance < 20)
 			{
-				BrakePower = new float();
 				BrakePower = (brakeRaycast/hit.distance) * 4;
 				PowerCarAIController(brakePowerWhenCollisionIncoming);
 			}
@@ -526,11 +522,9 @@ public class AICarV2 : MonoBehaviour
 			tightTurn1 = false;
 		}
 		
-		bool longSideWayReCast = false;
 		// Side rays reuse the wide-ray slots 1 and 2, replacing their share rather than adding a
 		// fifth term.
-		longSideWayReCast = Physics.Raycast(modifiedPosition, Quaternion.AngleAxis(90f, transform.up) * fwd, out hit, sideRayDistance, raycastLayers);
-		if (longSideWayReCast) {
+		if (Physics.Raycast(modifiedPosition, Quaternion.AngleAxis(90f, transform.up) * fwd, out hit, sideRayDistance, raycastLayers)) {
 			
 			newinputSteer1 = (-3f/hit.distance) * raycastThreshold;
 			
@@ -561,7 +555,6 @@ public class AICarV2 : MonoBehaviour
 		
 		if(AICarController.speed > 50 && Physics.Raycast(modifiedPosition, Quaternion.AngleAxis(0, transform.up) * fwd, out hit, longRayDistance, raycastLayers))
 		{
-			BrakePower = new float();
 			BrakePower = (brakeRaycast/hit.distance) * 10;
 			PowerCarAIController(brakePowerWhenCollisionIncoming);
 		}
