@@ -8,9 +8,8 @@ public class DisableObjects : MonoBehaviour {
 	
 	void  Start (){
 		//Get all the renderers.
-		Component[] c;
 		// Includes renderers on theObject itself and its children; inactive children are skipped.
-		c = theObject.transform.GetComponentsInChildren(typeof(Renderer));			
+		Component[] c = theObject.transform.GetComponentsInChildren(typeof(Renderer));			
 		renders = new Renderer[c.Length];
 		for (int i=0;i<c.Length; i++) {
 			renders[i]=c[i] as Renderer;

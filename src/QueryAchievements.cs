@@ -33,8 +33,8 @@ public class QueryAchievements : MonoBehaviour {
 	public Achievements getAchievementData(string achievementID)
 	{
 		bool tableExists;
-		Achievements carInfo = dbManager.QueryFirstRecord<Achievements>(out tableExists,"SELECT * from achievements where achievementid = ?",achievementID); 
-		return carInfo;
+		Achievements achievementInfo = dbManager.QueryFirstRecord<Achievements>(out tableExists,"SELECT * from achievements where achievementid = ?",achievementID); 
+		return achievementInfo;
 	}
 	
 	/// <summary>
@@ -50,11 +50,10 @@ public class QueryAchievements : MonoBehaviour {
 	public Achievements getAchievementDataConsecutiveLaps(int track, int laps)
 	{
 		bool tableExists;
-		Achievements achievementInfo =null;
 		
 			// Only unachieved consecutive-lap achievements whose lap count exactly matches are
 			// returned.
-			achievementInfo = dbManager.QueryFirstRecord<Achievements>(out tableExists,"SELECT * FROM achievements WHERE type = 'consecutivelaps' AND trackid = ? AND value = ? AND achieved = 0",track,laps); 
+			Achievements achievementInfo = dbManager.QueryFirstRecord<Achievements>(out tableExists,"SELECT * FROM achievements WHERE type = 'consecutivelaps' AND trackid = ? AND value = ? AND achieved = 0",track,laps); 
 
 		return achievementInfo;
 	}
@@ -62,8 +61,8 @@ public class QueryAchievements : MonoBehaviour {
 	public System.Collections.Generic.List<Achievements> getAchievementsList(string type)
 	{
 		// Only achievements that are not yet achieved are listed.
-		System.Collections.Generic.List<Achievements> carInfo = dbManager.Query<Achievements>("SELECT * FROM achievements WHERE type  = ? and achieved = 0",type);
-		return carInfo;
+		System.Collections.Generic.List<Achievements> achievements = dbManager.Query<Achievements>("SELECT * FROM achievements WHERE type  = ? and achieved = 0",type);
+		return achievements;
 	}
 
 }

@@ -14,8 +14,8 @@ public class QueryCarcolors : MonoBehaviour {
 	public  System.Collections.Generic.List<Carcolors> getColorsOfCar(int carId){
 		
 		// Returns every colour row whose carid matches.
-		System.Collections.Generic.List<Carcolors> carInfo = dbManager.Query<Carcolors>("SELECT * FROM carcolors WHERE carid  = ?",carId);
-		return carInfo;
+		System.Collections.Generic.List<Carcolors> carColors = dbManager.Query<Carcolors>("SELECT * FROM carcolors WHERE carid  = ?",carId);
+		return carColors;
 	}
 	
 	

@@ -102,7 +102,6 @@ public class QueryCars : MonoBehaviour {
 	{
 		int salida=0;
 		int i = 0;
-		i=0;
 		for (;i<carstags.GetLength(0);i++)
 		{
 			// If no row matches, i ends at the row count and the Parse below throws
@@ -135,13 +134,9 @@ public class QueryCars : MonoBehaviour {
 	{
 		List<CarsTags> l_salida = new List<CarsTags>();
 		int i = 0;
-		
-		i=0;
 		for (;i<carstags.GetLength(0);i++)
 		{
-			CarsTags carInfo = new CarsTags ();
-			
-			carInfo=getNodeCar(i);
+			CarsTags carInfo=getNodeCar(i);
 			l_salida.Add(carInfo);				
 		}
 		return l_salida;
@@ -154,8 +149,6 @@ public class QueryCars : MonoBehaviour {
 	{
 		CarsTags salida=new CarsTags();
 		int i = 0;
-
-		i=0;
 		for (;i<carstags.GetLength(0);i++)
 		{
 			// No break, so a duplicate car code yields its last row; an unknown code returns a
@@ -174,8 +167,6 @@ public class QueryCars : MonoBehaviour {
 		int salida=0;
 		CarsTags carInfo=new CarsTags();
 		int i = 0;
-		
-		i=0;
 		for (;i<carstags.GetLength(0);i++)
 		{
 			if (carstags [i, 0]==selectedCar) {carInfo=getNodeCar(i);}
@@ -196,8 +187,6 @@ public class QueryCars : MonoBehaviour {
 		int salida=0;
 		CarsTags carInfo=new CarsTags();
 		int i = 0;
-		
-		i=0;
 		for (;i<carstags.GetLength(0);i++)
 		{
 			if (carstags [i, 0]==selectedCar) {carInfo=getNodeCar(i);}

@@ -15,7 +15,7 @@ public class QueryConfig : MonoBehaviour {
 		bool queryFound;
 
 		// Reads first so an existing key is updated in place instead of adding a second row.
-		Config configRecord =dbManager.QueryFirstRecord<Config>(out queryFound, "SELECT * FROM config WHERE key = ?", key);
+		dbManager.QueryFirstRecord<Config>(out queryFound, "SELECT * FROM config WHERE key = ?", key);
 
 		if (queryFound)
 		{
@@ -50,7 +50,7 @@ public class QueryConfig : MonoBehaviour {
 		bool queryFound;
 		
 		// Existing values are left untouched, so this only seeds defaults.
-		Config configRecord =dbManager.QueryFirstRecord<Config>(out queryFound, "SELECT * FROM config WHERE key = ?", key);
+		dbManager.QueryFirstRecord<Config>(out queryFound, "SELECT * FROM config WHERE key = ?", key);
 		
 		if (!queryFound)
 		{			
